@@ -1,0 +1,19 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Outro : MonoBehaviour
+{
+    public GameObject canvas;
+    void Start()
+    {
+        StartCoroutine(ShowCredits());
+    }
+    IEnumerator ShowCredits()
+    {
+        // The credits canvas is shown 13 seconds after the scene starts.
+        yield return new WaitForSeconds(13.0f);
+        canvas.SetActive(true);
+    }
+}
