@@ -38,8 +38,9 @@ namespace Game.Puzzles
 
         private void SetModel()
         {
-            // Hides the previous model first, so emptying the square leaves nothing shown.
-            if (_currentModel != null)
+            // Hides the previous model first, so emptying the square leaves nothing shown; a model
+            // that another square has taken since (on a reset) stays shown there.
+            if (_currentModel != null && _currentModel.transform.parent == transform)
             {
                 _currentModel.SetActive(false);
             }
