@@ -16,7 +16,7 @@ public class Program
 {
     private const float FrameTime = 1f / 60;
 
-    public readonly GameObject scene = new GameObject("scene");
+    private readonly GameObject _scene = new GameObject("scene");
     public readonly Dictionary<string, GameObject> objects = new Dictionary<string, GameObject>();
     public readonly PlayerController player;
     private readonly Animator _chest;
@@ -38,11 +38,11 @@ public class Program
         Room vault = MakeRoom("vault", 30);
         Transform hallEntry = Make("hallEntry", hall.transform, 0, 0, -2).transform;
 
-        IsoCam cam = Add<IsoCam>("camera", scene.transform);
+        IsoCam cam = Add<IsoCam>("camera", _scene.transform);
         cam.cam = cam.gameObject.AddComponent<Camera>();
-        player = Add<PlayerController>("player", scene.transform, 0, 0, -2);
+        player = Add<PlayerController>("player", _scene.transform, 0, 0, -2);
         player.cam = cam;
-        GameController game = Add<GameController>("game", scene.transform);
+        GameController game = Add<GameController>("game", _scene.transform);
         game.cam = cam;
         game.startRoom = hall;
         Transform level = game.transform;
@@ -134,12 +134,12 @@ public class Program
         checkChests.valid.AddListener(() => Say($"checkChests valid"));
         Clickable(checkChests.gameObject, p => checkChests.Process());
 
-        Outro outro = Add<Outro>("outro", scene.transform);
+        Outro outro = Add<Outro>("outro", _scene.transform);
         outro.canvas = Make("credits", outro.transform);
         outro.canvas.SetActive(false);
 
         // The scene has loaded: the first frame starts it.
-        FrameLoop.Step(scene, FrameTime);
+        FrameLoop.Step(_scene, FrameTime);
     }
 
     public void Run(string line)
@@ -177,7 +177,7 @@ public class Program
                 _chest.Play(argument);
                 break;
             case "wait" when float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
-                FrameLoop.Run(scene, seconds, FrameTime);
+                FrameLoop.Run(_scene, seconds, FrameTime);
                 break;
             case "show" when argument == null:
                 Show();
@@ -237,7 +237,7 @@ public class Program
 
     private Room MakeRoom(string name, float x)
     {
-        Room room = Add<Room>(name, scene.transform, x, 0, 0);
+        Room room = Add<Room>(name, _scene.transform, x, 0, 0);
         room.cameraPivot = Make(name + "Pivot", room.transform).transform;
         room.cameraMount = Make(name + "Mount", room.cameraPivot, -10, 10, -10).transform;
         room.cameraMount.localRotation = Quaternion.Euler(35, 45, 0);
