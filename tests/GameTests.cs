@@ -113,6 +113,10 @@ public class GameTests
         Assert.False(Find("hourHand").activeSelf || Find("minuteHand").activeSelf);
         Assert.Equal(120, hour.localRotation.eulerAngles.z, 3);
         Assert.Equal(240, minute.localRotation.eulerAngles.z, 3);
+
+        // Hands stored a whole turn past 330 come back upright a hair under 360.
+        hour.localRotation = minute.localRotation = Quaternion.Euler(0, 0, 690);
+        Assert.Equal("clock solved", Play("give HourPointer", "give MinutePointer", "click clock", "click hourButton", "click minuteButton").Trim());
     }
 
     [Fact]

@@ -67,7 +67,7 @@ namespace UnityEngine
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(a.Numeric * b.Numeric);
         public static Vector3 operator *(Quaternion q, Vector3 v) => new Vector3(Numerics.Vector3.Transform(v.Numeric, q.Numeric));
 
-        /// <summary>Degrees within [0, 360), read back in the order Euler builds them.</summary>
+        /// <summary>Degrees from 0 to 360, read back in the order Euler builds them; a float may round up to 360.</summary>
         public Vector3 eulerAngles
         {
             get
@@ -89,15 +89,18 @@ namespace UnityEngine
 
         private static float Degrees(double radians)
         {
-            double degrees = (radians * 180 / Math.PI % 360 + 360) % 360;
-            // Float drift after a whole turn reads as 0, not a hair under 360.
-            return degrees > 359.999 ? 0 : (float)degrees;
+            return (float)((radians * 180 / Math.PI % 360 + 360) % 360);
         }
     }
 
     public static class Mathf
     {
         public static float Clamp01(float t) => Math.Clamp(t, 0, 1);
+
+        public static float Abs(float f) => Math.Abs(f);
+
+        /// <summary>The shortest turn from current to target, in degrees within [-180, 180).</summary>
+        public static float DeltaAngle(float current, float target) => ((target - current) % 360 + 540) % 360 - 180;
 
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     }

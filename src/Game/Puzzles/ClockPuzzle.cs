@@ -72,11 +72,11 @@ namespace Game.Puzzles
         {
             if (Complete && !_solved)
             {
-                // The threshold absorbs float drift from repeated quaternion round trips; a value
-                // just under 360 would not count.
-                if (hourPointer.transform.localRotation.eulerAngles.z % 360 < 0.1)
+                // The threshold absorbs float drift from repeated quaternion round trips, on either
+                // side of zero: a value just under 360 counts too.
+                if (Mathf.Abs(Mathf.DeltaAngle(hourPointer.transform.localRotation.eulerAngles.z, 0)) < 0.1)
                 {
-                    if (minutePointer.transform.localRotation.eulerAngles.z % 360 < 0.1)
+                    if (Mathf.Abs(Mathf.DeltaAngle(minutePointer.transform.localRotation.eulerAngles.z, 0)) < 0.1)
                     {
                         _solved = true;
                         FireSolve();
